@@ -126,7 +126,10 @@ public class Board : MonoBehaviour {
 		else {
 			Ads.FullScreenRequest();
 		}
-		
+		// The rating prompt takes the restart button's place until the player has rated.
+		if (PlayerPrefs.GetInt("AlreadyRated", 0) == 0) {
+			askRate();
+		}
 	}
 
 	void askRate() {
