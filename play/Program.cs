@@ -55,7 +55,7 @@ public static class Program {
 		Frames(settleFrames);
 	}
 
-	static void Frames(int count) {
+	public static void Frames(int count) {
 		for (int i = 0; i < count && !Engine.quit; i++) Engine.Frame();
 	}
 
@@ -65,7 +65,7 @@ public static class Program {
 	}
 
 	// A press in one frame and the release in the next, at the point's place on the screen.
-	static void Tap(Vector3 world) {
+	public static void Tap(Vector3 world) {
 		if (!InView(world)) {
 			Console.Error.WriteLine("that is not in view");
 			return;

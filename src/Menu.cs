@@ -141,8 +141,9 @@ public class Menu : MonoBehaviour {
 							diffGlow.position = hard.position;
 							break;
 						case "Restart" :
-							Board.Restart();
+							// The panel goes first, so the camera shadow no longer holds back a tip.
 							gameOver.Deactivate();
+							Board.Restart();
 							break;
 						case "SFX" :
 							hitObj.GetComponentInChildren<SFX>().Toggle();

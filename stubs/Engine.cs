@@ -210,6 +210,7 @@ public static class Engine {
 	}
 
 	public static void Reset() {
+		foreach (GameObject g in objects) Kill(g);
 		objects.Clear(); doomed.Clear(); scenes.Clear(); unstarted.Clear(); routines.Clear();
 		loading = null; quit = false; toAwake = null;
 		Time.time = 0; Time.frameCount = 0;
