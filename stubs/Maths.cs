@@ -20,7 +20,6 @@ public struct Vector2 {
 	public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
 	public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 	public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-	public override string ToString() { return "(" + x + ", " + y + ")"; }
 }
 
 public struct Vector3 {
@@ -41,7 +40,6 @@ public struct Vector3 {
 	public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 	public static bool operator ==(Vector3 a, Vector3 b) { return Distance(a, b) < 1e-5f; }
 	public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
-	public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 }
 
 public struct Quaternion {

@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace UnityEngine {
 
-public enum KeyCode { None = 0, Escape = 27, A = 97, R = 114 }
+public enum KeyCode { Escape = 27, A = 97, R = 114 }
 
 public static class Input {
 	public static Vector3 mousePosition;
