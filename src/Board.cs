@@ -157,6 +157,9 @@ public class Board : MonoBehaviour {
 		
 		foreach(Collider2D ball in balls) {
 			if (ball.tag == "Ball") {
+				// Destroy waits for the frame's end, so the collider goes now to free the cell
+				// for the new balls.
+				ball.enabled = false;
 				Destroy(ball.gameObject);
 			}
 		}

@@ -188,6 +188,7 @@ public class JobTests {
 		game.Play("tap Restart");
 		Assert.False(Board.inGO);
 		Assert.Equal(5, game.Balls);
+		Assert.Equal(0, Score.score);
 		Assert.Contains("change the\ndifficulty", Game.Text("Tip Text"));
 	}
 
