@@ -80,7 +80,7 @@ public static class Level {
 		camera.AddComponent<AudioSource>();
 
 		GameObject board = Make("Board", 4.305f, -4.305f, 1);
-		board.AddComponent<SpriteRenderer>().sprite = new Sprite { bounds = new Bounds(new Vector3(0, 0, 0), new Vector3(9.84f, 9.84f, 0)) };
+		board.AddComponent<SpriteRenderer>().sprite = new Sprite { bounds = new Bounds { size = new Vector3(9.84f, 9.84f, 0) } };
 		board.AddComponent<Board>();
 		Spawner spawner = board.AddComponent<Spawner>();
 		spawner.simpleBalls = Balls(risingText, explosion, wind, colours.Split(' ').Select((colour, i) => colour + " " + (i + 1)).ToArray());

@@ -131,8 +131,7 @@ public class ParticleSystem : Component {
 }
 
 public struct Bounds {
-	public Vector3 center, size;
-	public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+	public Vector3 size;
 	public Vector3 extents { get { return new Vector3(size.x / 2, size.y / 2, size.z / 2); } }
 }
 
