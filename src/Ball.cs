@@ -32,8 +32,8 @@ public class Ball : MonoBehaviour {
 	int index = 1;
 	
 	/// <summary>
-	/// The bomb effect runs only when commonColors is given, and it reads commonColors[0], so a
-	/// non-null list must not be empty.
+	/// The bomb effect runs only when commonColors holds a word, as it reads commonColors[0]; lines
+	/// of two colours crossing share none.
 	/// </summary>
 	public void Disappear(List<string> commonColors = null) {
 		
@@ -45,7 +45,7 @@ public class Ball : MonoBehaviour {
 		MouseControls.spawnedGlow.transform.parent = null;
 		targetScale = smallScale;
 	
-		if (gameObject.name.IndexOf("bomba") != -1 && commonColors != null) {
+		if (gameObject.name.IndexOf("bomba") != -1 && commonColors != null && commonColors.Count > 0) {
 			Sounds.objRef.audio.PlayOneShot(Sounds.objRef.bombSound);
 
 			// The area from (0,0) to (9.5,-9.5) covers the whole 8×8 grid, since the last cell
@@ -69,8 +69,8 @@ public class Ball : MonoBehaviour {
 			}
 		}
 	
-		// Each orthogonal neighbour is pushed away from this piece until it reaches the board edge
-		// or another piece.
+		// Each movable orthogonal neighbour is pushed away from this piece until it reaches the
+		// board edge or another piece.
 		if (gameObject.name.IndexOf("ventilator") != -1) {
 			Sounds.objRef.audio.PlayOneShot(Sounds.objRef.ventSound);
 			Instantiate(wind, transform.position, windRot);
@@ -79,16 +79,16 @@ public class Ball : MonoBehaviour {
 			Collider2D left = 	Physics2D.OverlapPoint(new Vector2(transform.position.x - Board.quanta, transform.position.y));
 			Collider2D right = 	Physics2D.OverlapPoint(new Vector2(transform.position.x + Board.quanta, transform.position.y));
 
-			if (up) {
+			if (up && up.gameObject.GetComponent<Ball>().isMovable) {
 				up.gameObject.GetComponent<Ball>().moveInDirection("up", up.gameObject.transform.position);
 			}
-			if (down) {
+			if (down && down.gameObject.GetComponent<Ball>().isMovable) {
 				down.gameObject.GetComponent<Ball>().moveInDirection("down", down.gameObject.transform.position);
 			}
-			if (left) {
+			if (left && left.gameObject.GetComponent<Ball>().isMovable) {
 				left.gameObject.GetComponent<Ball>().moveInDirection("left", left.gameObject.transform.position);
 			}
-			if (right) {
+			if (right && right.gameObject.GetComponent<Ball>().isMovable) {
 				right.gameObject.GetComponent<Ball>().moveInDirection("right", right.gameObject.transform.position);
 			}
 		}

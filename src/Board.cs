@@ -166,13 +166,10 @@ public class Board : MonoBehaviour {
 
 		Score.score = 0;
 		Score.updateText();
+		Spawner.ballColors = PlayerPrefs.GetInt("Difficulty", 4);
 		Spawner.spawnInitial(true);
 		NextBalls.SpawnBalls();
 		inGO = false;
-
-		// The difficulty is read after spawning, so the new colour count only applies to later
-		// spawns.
-		Spawner.ballColors = PlayerPrefs.GetInt("Difficulty", 4);
 	}
 
 	void BoardClear() {

@@ -96,7 +96,7 @@ public class Menu : MonoBehaviour {
 
 					// Read before the switch so that a difficulty change made by this tap can be
 					// seen and trigger a restart afterwards.
-					int startingDiff = PlayerPrefs.GetInt("Difficulty");
+					int startingDiff = PlayerPrefs.GetInt("Difficulty", 4);
 					switch(hitObj.name) {
 						case "Menu" : 
 							targetPos = menuPos;
@@ -214,7 +214,7 @@ public class Menu : MonoBehaviour {
 							}
 							break;
 						}
-						if(PlayerPrefs.GetInt("Difficulty") != startingDiff) {
+						if(PlayerPrefs.GetInt("Difficulty", 4) != startingDiff) {
 							Board.Restart();
 						}
 						// Any object whose name contains "Rate" counts as an answer to the rate

@@ -56,10 +56,9 @@ public class MouseControls : MonoBehaviour {
 				GameObject spawnedBall = Instantiate(Spawner.spawnerParent.powerBalls[0], tile, Quaternion.identity) as GameObject;
 				spawnedBall.transform.parent = Spawner.spawnerParent.transform;
 				selectedBall = spawnedBall;
-				// checkMatch deletes the balls it finds, so the second call scores only what is
-				// still left after the first.
-				if(checkMatch() != 0)
-					Score.increaseScore(checkMatch(), false);
+				int matched = checkMatch();
+				if(matched != 0)
+					Score.increaseScore(matched, false);
 				selectedBall = null;
 				return;
 			}
@@ -109,12 +108,14 @@ public class MouseControls : MonoBehaviour {
 			selectedBall.GetComponent<Ball>().reachedDestination = false;
 			// The pieces are spawned only when the move made no match; then the new balls are
 			// checked too, and the extra flag is passed as true.
-			if(checkMatch() != 0) {
-				Score.increaseScore(checkMatch(), false);
+			int matched = checkMatch();
+			if(matched != 0) {
+				Score.increaseScore(matched, false);
 			} else {
 				NextBalls.SpawnBalls();
-				if(checkMatch() != 0) {
-					Score.increaseScore(checkMatch(), true);
+				matched = checkMatch();
+				if(matched != 0) {
+					Score.increaseScore(matched, true);
 				}
 			}
 			deselectBall();	
@@ -143,6 +144,8 @@ public class MouseControls : MonoBehaviour {
 		toDelete.AddRange(checkDiag("sec", out ballsCount));
 		if(ballsCount >= 6)
 			ComboParticle.Spawn(selectedBall.transform.position, "second diagonal");
+		// A ball where two lines cross is listed once.
+		toDelete = toDelete.Distinct().ToList();
 		deleteBalls();
 		if(toDelete.Count > 0) {
 			Sounds.PlayMatchSound("verde");

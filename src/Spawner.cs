@@ -83,11 +83,11 @@ public class Spawner : MonoBehaviour {
 		spawnerParent = GameObject.Find("Board").GetComponent<Spawner>();
 
 
-		//spawnam bilele initiale
-		spawnInitial(false);
-		
 		//retinem diferente preferintele din fisier
 		ballColors = PlayerPrefs.GetInt("Difficulty", 4);
+
+		//spawnam bilele initiale
+		spawnInitial(false);
 	}
 
 	//Spawnam n bile, simple

@@ -94,7 +94,7 @@ public class JobTests {
 		game.Lay("000.000", "...0", "......11");
 		game.Play("cell 3 1", "cell 3 0");
 		Assert.Equal(90, Score.score);
-		Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name == "Lightning(Clone)");
+		Assert.Equal(2, Object.FindObjectsOfType<Transform>().Count(t => t.name == "Lightning(Clone)"));
 		Assert.Equal(1, PlayerPrefs.GetInt("HammerCharges"));
 		Assert.Contains("7 or more", Game.Text("Tip Text"));
 	}
@@ -124,10 +124,15 @@ public class JobTests {
 		Assert.Equal(9, PlayerPrefs.GetInt("BombCharges"));
 		string said = game.Play("cell 3 0");
 		Assert.Contains("sound bombSound", said);
+		Assert.Equal(1, said.Split("sound matchGreen").Length - 1);
 		Assert.Equal(".", game.Cell(7, 7));
 		Assert.Equal("neagra_2", game.Cell(6, 6));
 		Assert.Equal("alba_neagra_m1", game.Cell(7, 6));
 		Assert.Equal(50, Score.score);
+		// Where lines of two colours cross, the bomb shares no colour and just goes with them.
+		game.Lay("0000.", "....1", "....1", "....1", "....1", "", "", ".......5");
+		game.Play("tap Bomba GUI", "cell 4 0");
+		Assert.Equal(".", game.Cell(4, 0));
 	}
 
 	[Fact]
@@ -217,6 +222,11 @@ public class JobTests {
 		game.Play("tap Hard", "tap Hard");
 		Assert.Equal(6, Spawner.ballColors);
 		Assert.Equal(2, PlayerPrefs.GetInt("timesStarted"));
+		// The next launch starts from the script's default and spawns its first balls in six colours.
+		PlayerPrefs.Save();
+		Spawner.ballColors = 4;
+		Program.Start(1);
+		Assert.Contains(Enumerable.Range(0, 64).Select(i => game.Cell(i % 8, i / 8)), cell => cell.StartsWith("ablastra") || cell.StartsWith("verde"));
 	}
 
 	[Fact]
