@@ -2,8 +2,7 @@ using UnityEngine;
 
 public class Board : MonoBehaviour {
 	/// <summary>
-	/// Distance between cell centres in world units. coordToAbstract and nodeToCoord repeat this
-	/// value as a literal.
+	/// Distance between cell centres in world units.
 	/// </summary>
 	public static float quanta = 1.23f;
 	public static int gridSize = 8;
@@ -23,15 +22,12 @@ public class Board : MonoBehaviour {
 
 	public static Vector2 abstractToCoord(int x, int y) {
 		// Rows go downward, so y is negated. For example, (2,3) becomes (2.46, -3.69).
-		Vector2 target = new Vector2(x * quanta, y * -quanta);
-		return target;
+		return new Vector2(x * quanta, y * -quanta);
 	}
 
 	public static Vector2 coordToAbstract(Vector2 pos) {
-		float q = 1.23f;
 		// Rounds to the nearest cell. For example, (2.5, -3.6) becomes (2, 3).
-		Vector2 target = new Vector2(Mathf.Round(pos.x/q), -Mathf.Round(pos.y/q));
-		return target;
+		return new Vector2(Mathf.Round(pos.x/quanta), -Mathf.Round(pos.y/quanta));
 	}
 
 	public static Vector2 nodeToCoord(int node) {
@@ -40,9 +36,7 @@ public class Board : MonoBehaviour {
 		int 	x = node % gridSize;
 		int 	y = (node - x)/gridSize;
 
-		Vector2 target = new Vector2(x * 1.23f, y  * -1.23f);
-
-		return target;
+		return new Vector2(x * quanta, y  * -quanta);
 	}
 	
 	public static bool isOccupied(Vector2 pos) {
