@@ -91,8 +91,8 @@ public class Board : MonoBehaviour {
 			}
 
 
-			// 64 means all 8×8 cells are full. testGO lowers the threshold to more than 9 pieces.
-			if (ballsInPlay >= 64 || (testGO && ballsInPlay > 9)) {
+			// All cells are full. testGO lowers the threshold to more than 9 pieces.
+			if (ballsInPlay >= gridSize * gridSize || (testGO && ballsInPlay > 9)) {
 				GameOver();
 			}
 			else if (ballsInPlay == 0) {

@@ -161,11 +161,11 @@ public class MouseControls : MonoBehaviour {
 		Collider2D col;
 		List<GameObject> matchedList = new List<GameObject>();
 		List<GameObject> longestList = new List<GameObject>();
-		for (int i = 0; i < 8; i++) {
+		for (int i = 0; i < Board.gridSize; i++) {
 			// A run can only reach 5 balls if it starts at index 0 to 3 on an 8-wide line.
 			for (int start = 0; start < 4; start ++) { 
 			matchedList.Clear();
-			for (int j = start; j <8; j++) {
+			for (int j = start; j < Board.gridSize; j++) {
 				col = null;
 				if (axis == "horiz") {
 					col = Physics2D.OverlapPoint(Board.abstractToCoord(j,i));
@@ -203,8 +203,8 @@ public class MouseControls : MonoBehaviour {
 			for (int gap = 0; gap < 4; gap++) {
 			for (int start = 0; start < 4; start ++) {  
 				matchedList.Clear();
-				for (int i = start; i < 8; i++) {
-					if (i + gap < 8) {
+				for (int i = start; i < Board.gridSize; i++) {
+					if (i + gap < Board.gridSize) {
 						if (q != 1 || i != i + gap) {
 							indx = i;
 							indy = i + gap;

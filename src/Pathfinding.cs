@@ -34,9 +34,8 @@ public class Pathfinding : MonoBehaviour {
 		 * 
 		 * */
 		bool reachedB = false;
-		// Fixed at 64 entries, so these arrays only fit a grid of 8 by 8 or smaller.
-		int[] prev = new int[64];
-		bool[] visited = new bool[64];
+		int[] prev = new int[Board.gridSize * Board.gridSize];
+		bool[] visited = new bool[Board.gridSize * Board.gridSize];
 		Queue<int> BFSq = new Queue<int>();
 
 		visited[src] = true;

@@ -122,9 +122,8 @@ public class Spawner : MonoBehaviour {
 
 		while(true)
 		{
-			// Fixed to 0..7, matching an 8 by 8 board.
-			int x = Random.Range(0, 8);
-			int y = Random.Range(0, 8);
+			int x = Random.Range(0, Board.gridSize);
+			int y = Random.Range(0, Board.gridSize);
 
 			Vector2 spawnPos = Board.abstractToCoord(x, y);
 
