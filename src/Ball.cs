@@ -113,7 +113,6 @@ public class Ball : MonoBehaviour {
 	/// </summary>
 	public void moveInDirection(string direction, Vector2 whereFrom) {
 		Vector2 target = whereFrom;
-		Vector2 prev = target;
 
 		if (direction == "up") 
 			target.y += Board.quanta;
@@ -128,7 +127,7 @@ public class Ball : MonoBehaviour {
 		// where it already is.
 		if (!Board.isOnBoard(target) || Board.isOccupied(target)){
 			List<Vector2> path = new List<Vector2>();
-			path.Add(prev);
+			path.Add(whereFrom);
 			moveOnPath(path);
 		}
 		else {

@@ -46,7 +46,7 @@ public class MouseControls : MonoBehaviour {
 			// The timestamp check skips the same click that armed the bomb, so that click does not
 			// also place it.
 			if(Time.time != Powerups.timeOfBombClick && Powerups.bombsToPlace > 0) {
-				Vector3 tile = Board.coordToAbstract((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition));
+				Vector3 tile = Board.coordToAbstract(Camera.main.ScreenToWorldPoint(Input.mousePosition));
 				tile = Board.abstractToCoord((int)tile.x, (int)tile.y);
 				tile.z = -5f;
 				// Returns without using a bomb when the tapped tile is off the board or already
@@ -63,7 +63,7 @@ public class MouseControls : MonoBehaviour {
 				return;
 			}
 
-			hit = Physics2D.Raycast((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
+			hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
 			if (hit) {
 				hitObj = Physics2D.OverlapPoint(hit.collider.transform.position).gameObject;
 				if(hitObj.tag == "Ball" && Powerups.hammerHits > 0) {
@@ -84,7 +84,7 @@ public class MouseControls : MonoBehaviour {
 		// The 0.1 s guard only works within one frame, because selectTime is local and is reset to
 		// 0 every frame.
 		if (selectedBall && Input.GetMouseButtonDown(0) && Time.time > selectTime + 0.1f) {
-			Vector2 tile = Board.coordToAbstract((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition));
+			Vector2 tile = Board.coordToAbstract(Camera.main.ScreenToWorldPoint(Input.mousePosition));
 			Vector2 finalPos = Board.abstractToCoord((int)tile.x, (int)tile.y);
 			Collider2D col = Physics2D.OverlapPoint(finalPos);
 			if(col && col.gameObject == selectedBall.gameObject) {
