@@ -136,8 +136,8 @@ public class Ball : MonoBehaviour {
 	}
 
 	public void showScore(int addedScore) {
-		GameObject risc = Instantiate(risingText, new Vector3(transform.position.x, transform.position.y, -8), Quaternion.identity) as GameObject;
-		risc.GetComponent<TextMesh>().text = "+" + addedScore;
+		GameObject risingScore = Instantiate(risingText, new Vector3(transform.position.x, transform.position.y, -8), Quaternion.identity) as GameObject;
+		risingScore.GetComponent<TextMesh>().text = "+" + addedScore;
 
 	}
 

@@ -250,12 +250,12 @@ public class MouseControls : MonoBehaviour {
 			common = common.Intersect(ball.name.Split (' ')).ToList ();
 		}
 		if(showMatches) {
-			string lol = string.Empty;
+			string commonText = string.Empty;
 			foreach(string s in common) {
-				lol += s;
-				lol += " ";
+				commonText += s;
+				commonText += " ";
 			}
-			Debug.Log(matchedList.Count + " " + lol);
+			Debug.Log(matchedList.Count + " " + commonText);
 		}
 		return common;
 	}
